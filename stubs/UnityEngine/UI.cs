@@ -7,7 +7,7 @@ namespace UnityEngine.UI {
 
 		public Sprite sprite {
 			get { return current; }
-			set { Engine.Show (gameObject.name, ref current, value, "sprite " + (value == null ? "none" : value.name)); }
+			set { Engine.Show (gameObject.name, ref current, value, "sprite " + value?.name); }
 		}
 	}
 
