@@ -58,7 +58,7 @@ public class GameManager : MonoBehaviour {
 	public GameObject buttonPut6;
 	public GameObject imagePut6;
 	public GameObject imageGlassPut;
-	public int iGlassPutState = 1;
+	public int iGlassPutState = GLASS_NONE_PUT;
 	//定数
 	public const int GLASS_NONE_PUT = 1;
 	public const int GLASS_EMPTY_PUT = 2;
@@ -196,7 +196,7 @@ public class GameManager : MonoBehaviour {
 
 	void Start () {
 		//問答無用で9に飛ばす
-		wallNo = 9;
+		wallNo = WALL_09;
 
 		//==================フラグ===============
 
@@ -407,7 +407,7 @@ public class GameManager : MonoBehaviour {
 
 		//-------1面の食器棚------------
 		if (wallNo == WALL_01) {
-			imageWalls [1].GetComponent<Image> ().sprite = back_01;
+			imageWalls [WALL_01].GetComponent<Image> ().sprite = back_01;
 			buttonGetMemo.SetActive (false);
 		}
 
@@ -416,11 +416,11 @@ public class GameManager : MonoBehaviour {
 		if (wallNo == WALL_02) {
 
 			if (isCabinetOpen == false){
-				imageWalls [2].GetComponent<Image> ().sprite = back_02;
+				imageWalls [WALL_02].GetComponent<Image> ().sprite = back_02;
 				buttonGetCake.SetActive (false);
 				buttonGetGlass.SetActive (false);
 			}else{
-				imageWalls [2].GetComponent<Image> ().sprite = back_02_after;
+				imageWalls [WALL_02].GetComponent<Image> ().sprite = back_02_after;
 				buttonGetCake.SetActive (true);
 				buttonGetGlass.SetActive (true);
 			}
@@ -1160,7 +1160,7 @@ public class GameManager : MonoBehaviour {
 
 			// Input stops after the fourth digit. Further digit presses are dropped until the
 			// clear button resets digit_count.
-			if (4 > digit_count) {
+			if (DIGIT_MAX > digit_count) {
 				digit [digit_count] = iPosition;
 				digit_count += 1;
 				if (DIGIT_MAX == digit_count) {
