@@ -630,7 +630,7 @@ public class GameManager : MonoBehaviour {
 	public void DisplayIconButtons(){
 		// The loop runs 11 times (0..10), one per item slot from ITEM_MEMO to ITEM_DRIVER.
 		// buttonIconItems needs at least 11 entries.
-		for(int i = 0; i<WALL_11; i++){
+		for(int i = 0; i<=ITEM_MAX; i++){
 			if (i == iSelectedItem && iSelectedItem != -1) {
 				buttonIconItems[i].GetComponent<Image>().sprite = imageItemSelected;
 			}else{
