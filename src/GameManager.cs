@@ -42,6 +42,8 @@ public class GameManager : MonoBehaviour {
 	public int[] digit = new int[4];	//設定桁
 	public const int DIGIT_MAX=4;
 	public const int DIGIT_NONE=-1;
+	public const int DIGIT_CLEAR=11;	//クリアボタン
+	public const int DIGIT_CHECK=13;	//決定ボタン
 	public GameObject[] textDigits;
 	public GameObject[] buttonIconItems;
 
@@ -1167,12 +1169,12 @@ public class GameManager : MonoBehaviour {
 				}
 			} else {
 			}
-		} else if (iPosition == WALL_11) {
+		} else if (iPosition == DIGIT_CLEAR) {
 			digit_count = 0;
 			for (int i = 0; i < DIGIT_MAX; i++) {
 				digit [i] = DIGIT_NONE;
 			}
-		} else if (iPosition == WALL_13) {
+		} else if (iPosition == DIGIT_CHECK) {
 			// With fewer than four digits entered, the remaining slots still hold DIGIT_NONE (-1),
 			// so the check fails. Once isDigitOK is set, nothing shown here resets it.
 			if (checkDigit()) {
