@@ -39,7 +39,7 @@ public class GameManager : MonoBehaviour {
 	public int digit_count = 0;
 
 	public int[] digit_correct = {5,9,0,0};	//正解桁
-	public int[] digit = new int[4];	//設定桁
+	public int[] digit = new int[DIGIT_MAX];	//設定桁
 	public const int DIGIT_MAX=4;
 	public const int DIGIT_NONE=-1;
 	public const int DIGIT_CLEAR=11;	//クリアボタン
