@@ -428,10 +428,9 @@ public class GameManager : MonoBehaviour {
 			}
 
 			for (int i = 0; i < TILE_LENGTH; i++) {
-				int value_tile = value_tiles [i];
 				// value_tiles indexes color_tiles directly, so each value must stay in
 				// 0..TILE_MAXVALUE-1.
-				image_tiles [i].GetComponent<Image> ().sprite = color_tiles [value_tile];
+				image_tiles [i].GetComponent<Image> ().sprite = color_tiles [value_tiles [i]];
 			}
 		}
 
@@ -534,8 +533,7 @@ public class GameManager : MonoBehaviour {
 			imageWalls [WALL_21].GetComponent<Image> ().sprite = back_21_1;
 
 			for (int i = 0; i < TILE_LENGTH; i++) {
-				int value_tile = value_tiles [i];
-				button_tiles [i].GetComponent<Image> ().sprite = color_tiles [value_tile];
+				button_tiles [i].GetComponent<Image> ().sprite = color_tiles [value_tiles [i]];
 			}
 		}
 
@@ -1204,8 +1202,7 @@ public class GameManager : MonoBehaviour {
 			int value_display = digit [i];
 			// Empty slots hold -1 and are shown as blank text, not as a number.
 			if (0 <= value_display && value_display <= 9) {
-				string str_digit = value_display.ToString ("D");
-				textDigits [i].GetComponent<Text> ().text = str_digit;
+				textDigits [i].GetComponent<Text> ().text = value_display.ToString ("D");
 			} else {
 				textDigits [i].GetComponent<Text> ().text = string.Empty;
 			}
