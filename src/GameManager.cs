@@ -75,7 +75,7 @@ public class GameManager : MonoBehaviour {
 	public const int ITEM_REGISTER_KEY = 4;
 	public const int ITEM_EXITDOOR_KEY = 5;
 	public const int ITEM_MILK_AND_ICECOFFEE = 6;
-	public const int ITEM_ICECOFFEE = 7;
+	public const int ITEM_ICECAFELATTE = 7;
 	public const int ITEM_CAKE = 8;
 	public const int ITEM_ICCARD = 9;
 	public const int ITEM_DRIVER = 10;
